@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace LinqToObject
+{
+    class Program
+    {
+        private static List<Osoba> pobierzOsoby()
+        {
+            List<Osoba> o = new List<Osoba>()
+            {
+                new Osoba{Id = 1,Imię = "Karol",Nazwisko="Nowicki",DataUrodzenia = new DateTime(1998,6,5),NumerTelefonu = 123456890},
+                new Osoba{Id = 2,Imię = "Konrad",Nazwisko="Zieliński",DataUrodzenia = new DateTime(1999,5,27),NumerTelefonu = 34985349},
+                new Osoba{Id = 3,Imię = "Kamil",Nazwisko = "Wiśniewski",DataUrodzenia = new DateTime(1999,10,17),NumerTelefonu = 123456890},
+                new Osoba{Id = 4,Imię = "Borys",Nazwisko = "Malinowski",DataUrodzenia = new DateTime(1998,4,4),NumerTelefonu = 34238786},
+                new Osoba{Id = 5,Imię = "Piotr",Nazwisko="Sadowski",DataUrodzenia = new DateTime(1999,3,22),NumerTelefonu = 23423894}
+            };
+            return o;
+        }
+
+        private static int obliczWiek(DateTime dataUrodzenia)
+        {
+            DateTime dzis = DateTime.Now;
+            int wiek = dzis.Year - dataUrodzenia.Year;
+            if (dzis.Month < dataUrodzenia.Month || (dzis.Month == dataUrodzenia.Month && dzis.Day < dataUrodzenia.Day))
+            {
+                wiek--;
+            }
+            return wiek;
+        }
+
+        static void Main(string[] args)
+        {
+            List<Osoba> osoby = pobierzOsoby();
+
+            var starsiOdDwudziestu = osoby.Where(osoba => obliczWiek(osoba.DataUrodzenia)>20).OrderByDescending(osoba=>obliczWiek(osoba.DataUrodzenia));
+            Console.WriteLine("Wynik zapytania:");
+            foreach (Osoba osoba in starsiOdDwudziestu)
+            {
+                Console.WriteLine(osoba.ToString());
+            }
+            Console.WriteLine(osoby.Average(o => obliczWiek(o.DataUrodzenia)));
+            Console.WriteLine(starsiOdDwudziestu.Average(o=>obliczWiek(o.DataUrodzenia)));
+            Console.WriteLine();
+            Console.WriteLine(osoby.Min(o => obliczWiek(o.DataUrodzenia)));
+            Console.WriteLine(starsiOdDwudziestu.Min(o => obliczWiek(o.DataUrodzenia)));
+            Console.WriteLine();
+            Console.WriteLine(osoby.Max(o => obliczWiek(o.DataUrodzenia)));
+            Console.WriteLine(starsiOdDwudziestu.Max(o => obliczWiek(o.DataUrodzenia)));
+            Console.WriteLine();
+            Console.WriteLine(osoby.First());
+            Console.WriteLine(osoby.First(o=>o.Imię[0] != 'K'));
+            Console.WriteLine(osoby.All(o=>o.Imię.StartsWith("K")));
+            Console.WriteLine(osoby.Any(o => o.Imię.StartsWith("K")));
+            var grupy = osoby.Cast<Osoba>().GroupBy(osoba => osoba.DataUrodzenia.Year).Select(grupa => grupa);
+            foreach (var grupa in grupy)
+            {
+                Console.WriteLine("Rocznik " + grupa.Key);
+                foreach (Osoba osoba in grupa)
+                {
+                    Console.WriteLine(osoba.ToString());
+                }
+                Console.WriteLine();
+            }
+            var zKNaImieniu = osoby.Cast<Osoba>().Where(osoba => osoba.Imię.StartsWith("K"));
+            var urodzeniUW1998 = osoby.Cast<Osoba>().Where(osoba => osoba.DataUrodzenia.Year == 1998);
+
+            var unia = zKNaImieniu.Union(urodzeniUW1998);
+            foreach (var test in unia)
+            {
+                Console.WriteLine(test.ToString());
+            }
+            Console.WriteLine();
+            var roznica = zKNaImieniu.Except(urodzeniUW1998);
+            foreach (var test in roznica)
+            {
+                Console.WriteLine(test.ToString());
+            }
+
+            Console.WriteLine();
+            var iloczynPrzeciecia = zKNaImieniu.Intersect(urodzeniUW1998);
+            foreach (var test in iloczynPrzeciecia)
+            {
+                Console.WriteLine(test.ToString());
+            }
+
+            Console.WriteLine();
+
+            var imięINazwisko = osoby.Cast<Osoba>().Select(osoba => new
+            {
+                Id = osoba.Id,
+                Imię = osoba.Imię,
+                Nazwisko = osoba.Nazwisko
+            });
+
+            var dataUrodzenia = osoby.Cast<Osoba>().Select(osoba => new
+            {
+                Id = osoba.Id,
+                DataUrodzenia = osoba.DataUrodzenia
+            });
+
+            var połączone = imięINazwisko.Join(dataUrodzenia, imięINazwisko => imięINazwisko.Id, dataUrodzenia => dataUrodzenia.Id,
+                (imięINazwisko, dataUrodzenia) => new
+                {
+                    Id = imięINazwisko.Id,
+                    Imię = imięINazwisko.Imię,
+                    Nazwisko = imięINazwisko.Nazwisko,
+                    DataUrodzenia = dataUrodzenia.DataUrodzenia
+                });
+
+            foreach (var test in połączone)
+            {
+                Console.WriteLine(test.ToString());
+            }
+
+            Console.WriteLine();
+        }
+    }
+}
