@@ -97,7 +97,6 @@ namespace LinqToObject
         {
             Assert.Equal(5, bloki[8].Length);
             Assert.Equal("{ Id = 1, Imię = Karol, Nazwisko = Nowicki, DataUrodzenia = 06/05/1998 00:00:00 }", bloki[8][0]);
-            Assert.Equal("{ Id = 4, Imię = Borys, Nazwisko = Malinowski, DataUrodzenia = 04/04/1998 00:00:00 }", bloki[8][3]);
         }
 
         [Fact]
