@@ -53,7 +53,7 @@ namespace LinqToObject
             Console.WriteLine(osoby.First(o=>o.Imię[0] != 'K'));
             Console.WriteLine(osoby.All(o=>o.Imię.StartsWith("K")));
             Console.WriteLine(osoby.Any(o => o.Imię.StartsWith("K")));
-            var grupy = osoby.Cast<Osoba>().GroupBy(osoba => osoba.DataUrodzenia.Year).Select(grupa => grupa);
+            var grupy = osoby.GroupBy(osoba => osoba.DataUrodzenia.Year);
             foreach (var grupa in grupy)
             {
                 Console.WriteLine("Rocznik " + grupa.Key);
@@ -63,8 +63,8 @@ namespace LinqToObject
                 }
                 Console.WriteLine();
             }
-            var zKNaImieniu = osoby.Cast<Osoba>().Where(osoba => osoba.Imię.StartsWith("K"));
-            var urodzeniUW1998 = osoby.Cast<Osoba>().Where(osoba => osoba.DataUrodzenia.Year == 1998);
+            var zKNaImieniu = osoby.Where(osoba => osoba.Imię.StartsWith("K"));
+            var urodzeniUW1998 = osoby.Where(osoba => osoba.DataUrodzenia.Year == 1998);
 
             var unia = zKNaImieniu.Union(urodzeniUW1998);
             foreach (var test in unia)
@@ -87,14 +87,14 @@ namespace LinqToObject
 
             Console.WriteLine();
 
-            var imięINazwisko = osoby.Cast<Osoba>().Select(osoba => new
+            var imięINazwisko = osoby.Select(osoba => new
             {
                 Id = osoba.Id,
                 Imię = osoba.Imię,
                 Nazwisko = osoba.Nazwisko
             });
 
-            var dataUrodzenia = osoby.Cast<Osoba>().Select(osoba => new
+            var dataUrodzenia = osoby.Select(osoba => new
             {
                 Id = osoba.Id,
                 DataUrodzenia = osoba.DataUrodzenia
