@@ -8,7 +8,7 @@ namespace LinqToObject
     {
         private static List<Osoba> pobierzOsoby()
         {
-            List<Osoba> o = new List<Osoba>()
+            return new List<Osoba>()
             {
                 new Osoba{Id = 1,Imię = "Karol",Nazwisko="Nowicki",DataUrodzenia = new DateTime(1998,6,5),NumerTelefonu = 123456890},
                 new Osoba{Id = 2,Imię = "Konrad",Nazwisko="Zieliński",DataUrodzenia = new DateTime(1999,5,27),NumerTelefonu = 34985349},
@@ -16,7 +16,6 @@ namespace LinqToObject
                 new Osoba{Id = 4,Imię = "Borys",Nazwisko = "Malinowski",DataUrodzenia = new DateTime(1998,4,4),NumerTelefonu = 34238786},
                 new Osoba{Id = 5,Imię = "Piotr",Nazwisko="Sadowski",DataUrodzenia = new DateTime(1999,3,22),NumerTelefonu = 23423894}
             };
-            return o;
         }
 
         private static int obliczWiek(DateTime dataUrodzenia)
