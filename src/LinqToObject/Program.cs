@@ -66,22 +66,22 @@ namespace LinqToObject
             var urodzeniUW1998 = osoby.Where(osoba => osoba.DataUrodzenia.Year == 1998);
 
             var unia = zKNaImieniu.Union(urodzeniUW1998);
-            foreach (var test in unia)
+            foreach (var osoba in unia)
             {
-                Console.WriteLine(test.ToString());
+                Console.WriteLine(osoba.ToString());
             }
             Console.WriteLine();
             var roznica = zKNaImieniu.Except(urodzeniUW1998);
-            foreach (var test in roznica)
+            foreach (var osoba in roznica)
             {
-                Console.WriteLine(test.ToString());
+                Console.WriteLine(osoba.ToString());
             }
 
             Console.WriteLine();
             var iloczynPrzeciecia = zKNaImieniu.Intersect(urodzeniUW1998);
-            foreach (var test in iloczynPrzeciecia)
+            foreach (var osoba in iloczynPrzeciecia)
             {
-                Console.WriteLine(test.ToString());
+                Console.WriteLine(osoba.ToString());
             }
 
             Console.WriteLine();
@@ -108,9 +108,9 @@ namespace LinqToObject
                     DataUrodzenia = dataUrodzenia.DataUrodzenia
                 });
 
-            foreach (var test in połączone)
+            foreach (var osoba in połączone)
             {
-                Console.WriteLine(test.ToString());
+                Console.WriteLine(osoba.ToString());
             }
 
             Console.WriteLine();
