@@ -63,22 +63,22 @@ namespace LinqToObject
                 Console.WriteLine();
             }
             var zKNaImieniu = osoby.Where(osoba => osoba.Imię.StartsWith("K"));
-            var urodzeniUW1998 = osoby.Where(osoba => osoba.DataUrodzenia.Year == 1998);
+            var urodzeniW1998 = osoby.Where(osoba => osoba.DataUrodzenia.Year == 1998);
 
-            var unia = zKNaImieniu.Union(urodzeniUW1998);
+            var unia = zKNaImieniu.Union(urodzeniW1998);
             foreach (var osoba in unia)
             {
                 Console.WriteLine(osoba.ToString());
             }
             Console.WriteLine();
-            var roznica = zKNaImieniu.Except(urodzeniUW1998);
+            var roznica = zKNaImieniu.Except(urodzeniW1998);
             foreach (var osoba in roznica)
             {
                 Console.WriteLine(osoba.ToString());
             }
 
             Console.WriteLine();
-            var iloczynPrzeciecia = zKNaImieniu.Intersect(urodzeniUW1998);
+            var iloczynPrzeciecia = zKNaImieniu.Intersect(urodzeniW1998);
             foreach (var osoba in iloczynPrzeciecia)
             {
                 Console.WriteLine(osoba.ToString());
